@@ -51,19 +51,19 @@ namespace ExcelHelperLibrary
                         }
 
                         // Output or save the image locations
-                        foreach (var (Data, Row, Column) in imageLocations)
+                        foreach (var (data, row, column) in imageLocations)
                         {
                             // Every picture gets a .png name, and its bytes are written unchanged.
-                            Console.WriteLine($"Image at Row: {Row}, Column: {Column}");
+                            Console.WriteLine($"Image at Row: {row}, Column: {column}");
 
                             // Generate image file path based on location
-                            string imageFileName = Path.Combine("output", $"{sheet.SheetName}_Image_{Row}_{Column}.png");
+                            string imageFileName = Path.Combine("output", $"{sheet.SheetName}_Image_{row}_{column}.png");
 
                             // Ensure output directory exists
                             Directory.CreateDirectory("output");
 
                             // Save the image
-                            File.WriteAllBytes(imageFileName, Data);
+                            File.WriteAllBytes(imageFileName, data);
                         }
                     }
                 }
